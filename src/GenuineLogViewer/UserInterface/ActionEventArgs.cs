@@ -1,0 +1,32 @@
+using System;
+using System.Windows.Forms;
+using System.Resources;
+using Crownwood.Magic.Docking;
+using Crownwood.Magic.Collections;
+using Crownwood.Magic.Docking.Redocking;
+
+namespace GenuineLogViewer.UserInterface
+{
+	/// <summary>
+	/// Summary description for argument of action event.
+	/// </summary>
+	public class ActionEventArgs : System.EventArgs 
+	{
+		/// <summary>
+		/// Set by the constructor; IsAction compares its ActionName, so a null action makes
+		/// IsAction throw.
+		/// </summary>
+		public Action Action;
+		public bool Processed = false;
+
+		public ActionEventArgs (Action action) 
+		{
+			Action = action;
+		}
+
+		public bool IsAction (string actionName) 
+		{
+			return Action.ActionName == actionName;
+		}
+	}
+}
