@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 using System.Resources;
-using Crownwood.Magic.Docking;
-using Crownwood.Magic.Collections;
-using Crownwood.Magic.Docking.Redocking;
 using UtilityLibrary.CommandBars;
 
 namespace GenuineLogViewer.UserInterface

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Resources;
-using Crownwood.Magic.Docking;
-using Crownwood.Magic.Collections;
-using Crownwood.Magic.Docking.Redocking;
 
 namespace GenuineLogViewer.UserInterface
 {

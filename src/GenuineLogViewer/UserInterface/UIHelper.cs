@@ -6,7 +6,6 @@ using System.IO;
 using GenuineLogViewer;
 using System.Data;
 using Crownwood.Magic.Menus;
-using Crownwood.Magic.Docking;
 using Belikov.GenuineChannels;
 using UtilityLibrary.CommandBars;
 

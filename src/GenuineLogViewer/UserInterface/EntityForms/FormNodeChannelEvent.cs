@@ -9,7 +9,6 @@ using GenuineLogViewer.UserInterface.Grid;
 using GenuineLogViewer.UserInterface.TreeNodes;
 using GenuineLogViewer.UserInterface.DataFillers;
 using GenuineLogViewer.UserInterface.PropertyGridStuff;
-using GenuineLogViewer.UserInterface.ChartForms;
 
 namespace GenuineLogViewer.UserInterface.EntityForms
 {

@@ -4,11 +4,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
 
-using Valvovik.GenuineChannels.Logbook;
+using Belikov.GenuineChannels.Logbook;
 
 using GenuineLogViewer.UserInterface.PropertyGridStuff;
 using GenuineLogViewer.UserInterface.StreamViewers;
-using GenuineLogViewer.Utility;
 using GenuineLogViewer.UserInterface;
 using GenuineLogViewer.UserInterface.TreeNodes;
 using GenuineLogViewer.UserInterface.Grid;

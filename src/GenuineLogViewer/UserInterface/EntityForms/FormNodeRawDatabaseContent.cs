@@ -6,7 +6,6 @@ using System.Data;
 
 using GenuineLogViewer.UserInterface.PropertyGridStuff;
 using GenuineLogViewer.UserInterface.StreamViewers;
-using GenuineLogViewer.Utility;
 using GenuineLogViewer.UserInterface;
 using GenuineLogViewer.UserInterface.TreeNodes;
 using GenuineLogViewer.UserInterface.Grid;

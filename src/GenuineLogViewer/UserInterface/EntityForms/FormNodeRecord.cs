@@ -5,14 +5,13 @@ using System.Windows.Forms;
 using System.Data;
 using System.Text;
 
-using Valvovik.GenuineChannels;
-using Valvovik.GenuineChannels.Logbook;
+using Belikov.GenuineChannels;
+using Belikov.GenuineChannels.Logbook;
 
 using Crownwood.Magic.Menus;
 
 using GenuineLogViewer.UserInterface.PropertyGridStuff;
 using GenuineLogViewer.UserInterface.StreamViewers;
-using GenuineLogViewer.Utility;
 using GenuineLogViewer.UserInterface.TreeNodes;
 using GenuineLogViewer.UserInterface.Grid;
 using GenuineLogViewer.UserInterface.DataFillers;
@@ -311,8 +310,8 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			// The storage indexer returns null when no content was saved for the record. Both
 			// content actions are enabled only when it is not null.
 			bool enabled = FormMain.CurrentLogDataStorage[Convert.ToInt32(DataGridWorkSet.DataView[selectedRow]["RecordId"])] != null;
-			((CommandAction) FormMain.MainWindow.ActionManager["Record.ActivateContentWriter"]).Enabled = enabled;
-			((CommandAction) FormMain.MainWindow.ActionManager["Record.ViewContent"]).Enabled = enabled;
+			((Action) FormMain.MainWindow.ActionManager["Record.ActivateContentWriter"]).Enabled = enabled;
+			((Action) FormMain.MainWindow.ActionManager["Record.ViewContent"]).Enabled = enabled;
 		}
 
 		#region IActionConsumer Members
@@ -446,7 +445,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			// Only a double click on a cell opens content. A click on a header or the caption does
 			// nothing.
 			if (hti.Type == DataGrid.HitTestType.Cell)
-				this.OnCmdAction(this, new ActionEventArgs((CommandAction) FormMain.MainWindow.ActionManager["Record.ViewContent"]));
+				this.OnCmdAction(this, new ActionEventArgs((Action) FormMain.MainWindow.ActionManager["Record.ViewContent"]));
 		}
 
 		protected override void OnVisibleChanged(EventArgs e)

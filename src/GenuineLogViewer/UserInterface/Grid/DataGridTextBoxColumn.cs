@@ -37,6 +37,15 @@ namespace GenuineLogViewer.UserInterface.Grid
 		private DataGridWorkSet _dataGridWorkSet;
 		private SizeF _stringSize;
 
+		public DataGridTextBoxColumn(string format, string headerText, string mappingName, int width, DataGridWorkSet dataGridWorkSet)
+		{
+			Format = format;
+			HeaderText = headerText;
+			MappingName = mappingName;
+			Width = width;
+			_dataGridWorkSet = dataGridWorkSet;
+		}
+
 		//----------------------------------------------------------------------
 		public DataGridWorkSet DataGridWorkSet
 		{

@@ -91,7 +91,7 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
             this.userControlHexViewer1 = new GenuineLogViewer.UserInterface.StreamViewers.UserControlHexViewer();
             this.panelUp = new System.Windows.Forms.Panel();
             this.label1 = new System.Windows.Forms.Label();
-            this.autoSizeStringControl = new GenuineLogViewer.UserInterface.StreamViewers.AutoSizeStringControl();
+            this.autoSizeStringControl = new GenuineLogViewer.UserInterface.AutoSizeStringControl();
             this.tabControl = new Crownwood.Magic.Controls.TabControl();
             this.panelEntireWindow.SuspendLayout();
             this.panelContent.SuspendLayout();

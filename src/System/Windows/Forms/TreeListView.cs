@@ -51,4 +51,98 @@ namespace System.Windows.Forms
   public delegate void TreeListViewBeforeLabelEditEventHandler( object sender, TreeListViewBeforeLabelEditEventArgs e );
 
   public delegate void TreeListViewLabelEditEventHandler( object sender, TreeListViewLabelEditEventArgs e );
+
+  /// <summary>
+  /// A list view in details view whose items hold child items. Expanding an item, by code or by
+  /// a double click, raises BeforeExpand and then shows its children indented below it;
+  /// collapsing hides them again.
+  /// </summary>
+  public class TreeListView : ListView
+  {
+    private TreeListViewItemCollection _items;
+
+    public event TreeListViewCancelEventHandler BeforeExpand;
+
+    public TreeListView()
+    {
+      View = View.Details;
+      FullRowSelect = true;
+      _items = new TreeListViewItemCollection( this, null );
+    }
+
+    /// <summary>
+    /// The root items.
+    /// </summary>
+    public new TreeListViewItemCollection Items
+    {
+      get { return _items; }
+    }
+
+    /// <summary>
+    /// Only changes looks.
+    /// </summary>
+    public bool UseXPHighlightStyle;
+
+    /// <summary>
+    /// The rows on screen: the root items and the children of every expanded item shown.
+    /// </summary>
+    internal ListViewItemCollection Rows
+    {
+      get { return base.Items; }
+    }
+
+    /// <summary>
+    /// Raises BeforeExpand; returns false when a handler cancels the expansion.
+    /// </summary>
+    internal bool OnBeforeExpand( TreeListViewItem item )
+    {
+      TreeListViewCancelEventArgs e = new TreeListViewCancelEventArgs( item, TreeListViewAction.Expand );
+      if( BeforeExpand != null ) BeforeExpand( this, e );
+      return !e.Cancel;
+    }
+
+    protected override void OnDoubleClick( EventArgs e )
+    {
+      base.OnDoubleClick( e );
+      TreeListViewItem item = FocusedItem as TreeListViewItem;
+      if( item == null ) return;
+      if( item.IsExpanded ) item.Collapse();
+      else item.Expand();
+    }
+  }
+
+  public class TreeListViewEventArgs : EventArgs
+  {
+    public TreeListViewItem Item;
+    public TreeListViewAction Action;
+
+    public TreeListViewEventArgs( TreeListViewItem item, TreeListViewAction action )
+    {
+      Item = item;
+      Action = action;
+    }
+  }
+
+  public class TreeListViewCancelEventArgs : System.ComponentModel.CancelEventArgs
+  {
+    public TreeListViewItem Item;
+    public TreeListViewAction Action;
+
+    public TreeListViewCancelEventArgs( TreeListViewItem item, TreeListViewAction action )
+    {
+      Item = item;
+      Action = action;
+    }
+  }
+
+  public class TreeListViewBeforeLabelEditEventArgs : System.ComponentModel.CancelEventArgs
+  {
+  }
+
+  public class TreeListViewLabelEditEventArgs : LabelEditEventArgs
+  {
+    public TreeListViewLabelEditEventArgs( int item, string label ) : base( item, label )
+    {
+    }
+  }
 }
