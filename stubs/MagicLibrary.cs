@@ -22,7 +22,7 @@ namespace Crownwood.Magic.Menus
 	}
 
 	/// <summary>
-	/// A context menu that TrackPopup shows and waits on, returning the chosen command.
+	/// A popup menu of commands that TrackPopup shows and waits on, returning the chosen one.
 	/// </summary>
 	public class PopupMenu
 	{
@@ -34,8 +34,8 @@ namespace Crownwood.Magic.Menus
 		}
 
 		/// <summary>
-		/// Shows the commands at the given screen point and returns the one the user chose, or
-		/// null when the menu was dismissed.
+		/// Shows the commands at the given screen point and waits until the menu closes; returns
+		/// the command the user chose, or null when the menu was dismissed.
 		/// </summary>
 		public MenuCommand TrackPopup(Point screenPos)
 		{
@@ -44,11 +44,10 @@ namespace Crownwood.Magic.Menus
 			foreach (MenuCommand command in MenuCommands)
 				command.Click += onClick;
 
-			Control owner = Form.ActiveForm;
-			if (owner == null)
-				return null;
+			// The menu is shown over the application's first window and returns once closed; the
+			// chosen item's click may still wait in the queue.
+			Form owner = Application.OpenForms[0];
 			_contextMenu.Show(owner, owner.PointToClient(screenPos));
-			// The click of the chosen item is handled after the menu closes.
 			Application.DoEvents();
 
 			foreach (MenuCommand command in MenuCommands)

@@ -67,8 +67,8 @@ namespace GenuineLogViewer.UserInterface.PropertyGridStuff
 
         public override string Name
         {
-            // Every instance returns this same fixed name.
-            get {return "This is a name";}
+            // The grid tells entries apart by name, so each entry's name is its group and label.
+            get {return _category + "." + _displayName;}
         }
 
         public override Type PropertyType

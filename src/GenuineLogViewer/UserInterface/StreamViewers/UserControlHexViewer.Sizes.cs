@@ -12,14 +12,17 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 		/// </summary>
 		private void CalculateSizes()
 		{
-			StringFormat stringFormat = (StringFormat) StringFormat.GenericTypographic.Clone();
-			stringFormat.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
+			// Columns are measured as runs of one character of the same length, since the bytes
+			// of a line may be drawn with ligatures ("ff") that make it narrower than others.
+			int offsetLength = RenderLineOffset(0).Length;
+			int hexLength = RenderLineHex(0).Length;
+			int asciiLength = RenderLineASCII(0).Length;
 			using (Bitmap bitmap = new Bitmap(1, 1))
 			using (Graphics graphics = Graphics.FromImage(bitmap))
 			{
-				_offsetSize = graphics.MeasureString(RenderLineOffset(0), Font, PointF.Empty, stringFormat);
-				_offsetAndHexSize = graphics.MeasureString(RenderLineOffset(0) + RenderLineHex(0), Font, PointF.Empty, stringFormat);
-				_lineSize = graphics.MeasureString(RenderLineOffset(0) + RenderLineHex(0) + RenderLineASCII(0), Font, PointF.Empty, stringFormat);
+				_offsetSize = graphics.MeasureString(new string('0', offsetLength), Font, PointF.Empty, StringFormat.GenericTypographic);
+				_offsetAndHexSize = graphics.MeasureString(new string('0', offsetLength + hexLength), Font, PointF.Empty, StringFormat.GenericTypographic);
+				_lineSize = graphics.MeasureString(new string('0', offsetLength + hexLength + asciiLength), Font, PointF.Empty, StringFormat.GenericTypographic);
 			}
 
 			_totalLines = (Content.Length + 15) / 16;

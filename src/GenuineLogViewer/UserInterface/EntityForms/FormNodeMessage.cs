@@ -1,0 +1,119 @@
+using System;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Data;
+
+using GenuineLogViewer.UserInterface;
+using GenuineLogViewer.UserInterface.Grid;
+using GenuineLogViewer.UserInterface.TreeNodes;
+using GenuineLogViewer.UserInterface.DataFillers;
+using GenuineLogViewer.UserInterface.PropertyGridStuff;
+
+namespace GenuineLogViewer.UserInterface.EntityForms
+{
+	/// <summary>
+	/// Grid view of every message of the log.
+	/// </summary>
+	public class FormNodeMessage : FormNodeWithFilteredGrid
+	{
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.IContainer components = null;
+
+		public FormNodeMessage()
+		{
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if (components != null) 
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			((System.ComponentModel.ISupportInitialize)(this.dataGrid)).BeginInit();
+			// 
+			// panelFilter
+			// 
+			this.panelFilter.Name = "panelFilter";
+			this.panelFilter.Visible = false;
+			// 
+			// labelTitle
+			// 
+			this.labelTitle.Name = "labelTitle";
+			this.labelTitle.Text = "List of messages";
+			// 
+			// FormNodeMessage
+			// 
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(736, 477);
+			this.Name = "FormNodeMessage";
+			this.Load += new System.EventHandler(this.FormNodeMessage_Load);
+			((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
+
+		}
+		#endregion
+		
+		public override string TableName
+		{
+			get { return "TableMessage"; }
+		}
+		
+		private void FormNodeMessage_Load(object sender, System.EventArgs e)
+		{
+			CalculatePanelGridSize();
+			
+			DataGridTableStyle tableStyle = GridHelper.GetTableStyle(TableName);
+			GridHelper.AddColumn(tableStyle, "#", "MessageSeqNo", true, DataGridWorkSet);
+			GridHelper.AddColumn(tableStyle, "Message Id", "MessageId", true, DataGridWorkSet);
+			GridHelper.AddColumn(tableStyle, "Reply To", "ReplyToId", true, DataGridWorkSet);
+			GridHelper.AddColumn(tableStyle, "Invocation Target", "InvocationTarget", true, DataGridWorkSet);
+			GridHelper.AddColumn(tableStyle, "Method Name", "MethodName", true, DataGridWorkSet);
+			GridHelper.AddColumn(tableStyle, "Role", "MessageRoleText", true, DataGridWorkSet);
+			GridHelper.AddColumn(tableStyle, "Type", "GenuineMessageTypeText", true, DataGridWorkSet);
+			GridHelper.AddColumn(tableStyle, "Size", "Size", true, DataGridWorkSet);
+			GridHelper.AddColumn(tableStyle, "Message", "MessageText", true, DataGridWorkSet);
+			
+			dataGrid.TableStyles.Add(tableStyle);
+			
+			base.OnGridStylesInitialized();
+		}
+		
+		protected override void RowHasBeenChanged(int selectedRow)
+		{
+			PropertyValueContainer propertyValueContainer;
+			string detailDescription;
+			GeneralRecordFiller.GenerateDataForMessage(DataGridWorkSet.DataView[selectedRow]["MessageSeqNo"], out propertyValueContainer, out detailDescription);
+			
+			FormMain.MainWindow.PropertyGridSelectedObject = propertyValueContainer;
+			FormMain.MainWindow.DetailWindowContent = detailDescription;
+		}
+		
+		public override void ShowFormNode(TreeNodeBase treeNodeBase, string treePath)
+		{
+			DataGridWorkSet.DataView = new DataView(FormMain.CurrentLogDataStorage.LogInformation.TableMessage, null, null, DataViewRowState.OriginalRows);
+			base.ShowFormNode (treeNodeBase, treePath);
+		}
+	}
+}
