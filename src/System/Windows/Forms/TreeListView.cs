@@ -96,7 +96,7 @@ namespace System.Windows.Forms
     /// </summary>
     internal bool OnBeforeExpand( TreeListViewItem item )
     {
-      TreeListViewCancelEventArgs e = new TreeListViewCancelEventArgs( item, TreeListViewAction.Expand );
+      TreeListViewCancelEventArgs e = new TreeListViewCancelEventArgs( item );
       if( BeforeExpand != null ) BeforeExpand( this, e );
       return !e.Cancel;
     }
@@ -113,25 +113,15 @@ namespace System.Windows.Forms
 
   public class TreeListViewEventArgs : EventArgs
   {
-    public TreeListViewItem Item;
-    public TreeListViewAction Action;
-
-    public TreeListViewEventArgs( TreeListViewItem item, TreeListViewAction action )
-    {
-      Item = item;
-      Action = action;
-    }
   }
 
   public class TreeListViewCancelEventArgs : System.ComponentModel.CancelEventArgs
   {
     public TreeListViewItem Item;
-    public TreeListViewAction Action;
 
-    public TreeListViewCancelEventArgs( TreeListViewItem item, TreeListViewAction action )
+    public TreeListViewCancelEventArgs( TreeListViewItem item )
     {
       Item = item;
-      Action = action;
     }
   }
 
