@@ -114,7 +114,8 @@ namespace System.Windows.Forms
     {
       if( _parent != null )
       {
-        _parent.HideChildren();
+        // Only the rows of an expanded item on screen are laid out again.
+        if( _parent.IsExpanded ) _parent.HideChildren();
         _items.Add( item );
         _parent.ShowChildren();
         return;
