@@ -110,6 +110,17 @@ public class MainWindowTests : IDisposable
 	}
 
 	[Fact]
+	public void EveryViewFitsItsPane()
+	{
+		foreach (TreeNodeBase node in Tree.Nodes)
+		{
+			FormBaseNode view = Select(node.Text);
+			foreach (Control panel in view.Controls.Cast<Control>().Where(c => c.Visible))
+				Assert.True(panel.Right <= view.ClientSize.Width, node.Text + ": " + panel.Name);
+		}
+	}
+
+	[Fact]
 	public void LoadedLogIsShownInTheRecordView()
 	{
 		window.LoadFile("ExampleLog.xml");

@@ -210,10 +210,12 @@ namespace GenuineLogViewer.UserInterface
 			{
 				_shownFormNode.TopLevel = false;
 				_shownFormNode.FormBorderStyle = FormBorderStyle.None;
-				_shownFormNode.Dock = DockStyle.Fill;
 				panelView.Controls.Add(_shownFormNode);
 			}
 			_shownFormNode.Visible = true;
+			// Docked only after the first show, which scales the form to the font: docked
+			// before, the anchored panels keep the scaled width and run past the pane.
+			_shownFormNode.Dock = DockStyle.Fill;
 			_shownFormNode.ShowFormNode(treeNodeBase, treeNodeBase.FullPath);
 		}
 
