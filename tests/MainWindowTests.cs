@@ -121,6 +121,21 @@ public class MainWindowTests : IDisposable
 	}
 
 	[Fact]
+	public void EnteringAnEmptyGridKeepsTheProgramRunning()
+	{
+		Grid(Select("Log Records")).Focus();
+
+		FormBaseNode raw = Select("ZZZ_Raw Database Content");
+		Grid(raw).Focus();
+		ComboBox tables = Field<ComboBox>(raw, "comboBoxTableName");
+		tables.Focus();
+		tables.SelectedItem = "TableMessage";
+		Field<Button>(raw, "buttonApplyFilter").PerformClick();
+		Grid(raw).Focus();
+		Assert.True(Grid(raw).Focused);
+	}
+
+	[Fact]
 	public void LoadedLogIsShownInTheRecordView()
 	{
 		window.LoadFile("ExampleLog.xml");

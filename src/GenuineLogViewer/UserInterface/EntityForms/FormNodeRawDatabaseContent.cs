@@ -154,6 +154,8 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 
 			// The name came from Tables itself, so the lookup finds the table unless the log was
 			// changed after Load.
+			// As in DataGridWorkSet.DataView, the grid gets no new-row place.
+			FormMain.CurrentLogDataStorage.LogInformation.Tables[selectedText].DefaultView.AllowNew = false;
 			this.dataGrid.SetDataBinding(FormMain.CurrentLogDataStorage.LogInformation.Tables[selectedText], null);
 		}
 	}

@@ -77,7 +77,9 @@ namespace GenuineLogViewer.UserInterface.Grid
 		public DataView DataView
 		{
 			get { return _dataView; }
-			set { _dataView = value; }
+			// The grids are read-only: a view that allows new rows makes Mono's grid edit a
+			// new-row place that it never draws, and an empty grid throws when entered.
+			set { _dataView = value; _dataView.AllowNew = false; }
 		}
 
 		public Brush[] BackgroundBrushes

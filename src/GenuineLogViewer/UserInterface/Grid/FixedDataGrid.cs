@@ -66,5 +66,13 @@ namespace GenuineLogViewer.UserInterface.Grid
 				}
 			}
 		}
+
+		protected override void OnLeave(EventArgs e)
+		{
+			// Mono's grid ends the edit of its list on leaving, and throws when it has no list
+			// yet, as the raw content view has until a table is chosen.
+			if (ListManager != null)
+				base.OnLeave(e);
+		}
 	}
 }
