@@ -136,6 +136,22 @@ public class MainWindowTests : IDisposable
 	}
 
 	[Fact]
+	public void ApplyShowsTheGridsCurrentRowInBothPanes()
+	{
+		window.LoadFile("ExampleLog.xml");
+		FormNodeRecord records = (FormNodeRecord) Select("Log Records");
+		Grid(records).CurrentRowIndex = 3;
+		Field<Control>(records, "textBoxThreadNameOrId").Text = "Listener";
+		Field<Button>(records, "buttonApplyFilter").PerformClick();
+		Assert.Equal("System.IO.IOException: The remote host closed the connection.", window.DetailWindowContent);
+
+		Field<Control>(records, "textBoxThreadNameOrId").Text = "Nobody";
+		Field<Button>(records, "buttonApplyFilter").PerformClick();
+		Assert.Null(window.PropertyGridSelectedObject);
+		Assert.Equal("", window.DetailWindowContent);
+	}
+
+	[Fact]
 	public void LoadedLogIsShownInTheRecordView()
 	{
 		window.LoadFile("ExampleLog.xml");

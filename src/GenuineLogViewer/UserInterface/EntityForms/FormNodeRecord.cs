@@ -434,6 +434,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 				null,
 				DataViewRowState.OriginalRows);
 			this.dataGrid.SetDataBinding(DataGridWorkSet.DataView, null);
+			ShowCurrentRow();
 		}
 
 		#endregion

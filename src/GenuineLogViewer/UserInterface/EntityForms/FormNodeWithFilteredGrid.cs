@@ -174,6 +174,15 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			
 			base.ShowFormNode (treeNodeBase, treePath);
 			
+			ShowCurrentRow();
+		}
+
+		/// <summary>
+		/// Describes the grid's current row in the panes; called whenever the grid is rebound,
+		/// since the grid raises no CurrentCellChanged then.
+		/// </summary>
+		protected void ShowCurrentRow()
+		{
 			// Reset so the next CurrentCellChanged always counts as a change, even if the new view
 			// lands on the same row index as the old one.
 			_previousRow = -1;
