@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using GenuineLogViewer.LogDataStorage;
 using GenuineLogViewer.UserInterface;
 using GenuineLogViewer.UserInterface.CategoryTree;
@@ -209,6 +210,24 @@ public class MainWindowTests : IDisposable
 			Assert.Equal(view.Detail, window.DetailWindowContent);
 			Assert.Contains(view.Group, Groups(window.PropertyGridSelectedObject));
 		}
+	}
+
+	[Fact]
+	public void InvocationWhoseMessagesAreMissingFromTheLogIsStillShown()
+	{
+		XDocument log = XDocument.Load("ExampleLog.xml");
+		log.Root.Elements("TableMessage").Where(m => (string) m.Element("MessageSeqNo") != "1").Remove();
+		string partialLog = Path.GetTempFileName();
+		log.Save(partialLog);
+		window.LoadFile(partialLog);
+
+		Select("Made Invocations");
+		Assert.Equal("A quote has been requested.", window.DetailWindowContent);
+		Assert.Contains("Request Message", Groups(window.PropertyGridSelectedObject));
+		Assert.DoesNotContain("Response Message", Groups(window.PropertyGridSelectedObject));
+		Select("Performed Invocations");
+		Assert.Equal("A client has subscribed.", window.DetailWindowContent);
+		Assert.Empty(Groups(window.PropertyGridSelectedObject));
 	}
 
 	[Fact]

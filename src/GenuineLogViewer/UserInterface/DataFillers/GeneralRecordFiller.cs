@@ -250,52 +250,52 @@ namespace GenuineLogViewer.UserInterface.DataFillers
 			// request message stuff
 			if (GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(dr["RequestMessageSeqNo"]))
 			{
-				// The message row is read straight through drm without a null check, so this block
-				// relies on the request sequence number matching a loaded message row.
+				// The message row is null when the log does not hold the request message; its groups
+				// are then left out.
 				System.Data.DataRow drm = FormMain.CurrentLogDataStorage.FindMessageRowBySeqNo(dr["RequestMessageSeqNo"]);
 				
 				// security session properties
-				if (GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["ILSecuritySessionId"]))
+				if (drm != null && GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["ILSecuritySessionId"]))
 					GeneratePropertiesForSecuritySession("Request Message Invocation Level Security Session", drm["ILSecuritySessionId"], result);
 				
-				if (GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["CLSecuritySessionId"]))
+				if (drm != null && GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["CLSecuritySessionId"]))
 					GeneratePropertiesForSecuritySession("Request Message Connection Level Security Session", drm["CLSecuritySessionId"], result);
 
 				// connection properties
-				if (GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["ConnectionId"]))
+				if (drm != null && GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["ConnectionId"]))
 					GeneratePropertiesForConnection("Request Message Connection", drm["ConnectionId"], result);
 
 				// message properties
 				GeneratePropertiesForMessage("Request Message", dr["RequestMessageSeqNo"], result);
 
 				// remote host information
-				if (GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["LocalHostUniqueId"]))
+				if (drm != null && GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["LocalHostUniqueId"]))
 					GeneratePropertiesForHostInformation("Request Message Remote Host", drm["LocalHostUniqueId"], result);
 			}
 
 			// response message stuff
 			if (GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(dr["ResponseMessageSeqNo"]))
 			{
-				// Same lookup as on the request side, reading the message row directly through
-				// drm.
+				// Same lookup as on the request side; a missing response message leaves its groups
+				// out.
 				System.Data.DataRow drm = FormMain.CurrentLogDataStorage.FindMessageRowBySeqNo(dr["ResponseMessageSeqNo"]);
 
 				// security session properties
-				if (GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["ILSecuritySessionId"]))
+				if (drm != null && GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["ILSecuritySessionId"]))
 					GeneratePropertiesForSecuritySession("Response Message Invocation Level Security Session", drm["ILSecuritySessionId"], result);
 				
-				if (GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["CLSecuritySessionId"]))
+				if (drm != null && GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["CLSecuritySessionId"]))
 					GeneratePropertiesForSecuritySession("Response Message Connection Level Security Session", drm["CLSecuritySessionId"], result);
 
 				// connection properties
-				if (GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["ConnectionId"]))
+				if (drm != null && GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["ConnectionId"]))
 					GeneratePropertiesForConnection("Response Message Connection", drm["ConnectionId"], result);
 
 				// message properties
 				GeneratePropertiesForMessage("Response Message", dr["ResponseMessageSeqNo"], result);
 
 				// remote host information
-				if (GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["LocalHostUniqueId"]))
+				if (drm != null && GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(drm["LocalHostUniqueId"]))
 					GeneratePropertiesForHostInformation("Response Message Remote Host", drm["LocalHostUniqueId"], result);
 			}
 		}
