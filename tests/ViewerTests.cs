@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using GenuineLogViewer.UserInterface;
 using GenuineLogViewer.UserInterface.StreamViewers;
 using Xunit;
 
@@ -40,6 +41,34 @@ public class ViewerTests
 		{
 			navigator.Close();
 		}
+	}
+
+	static Bitmap Paint(AutoSizeStringControl title)
+	{
+		using (Bitmap surface = new Bitmap(1, 1))
+		using (Graphics graphics = Graphics.FromImage(surface))
+			typeof(AutoSizeStringControl).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(title, new object[] { new PaintEventArgs(graphics, Rectangle.Empty) });
+		return (Bitmap) title.BackgroundImage;
+	}
+
+	[Fact]
+	public void TitleDrawsItsTextAtAnyWidthAndReleasesTheDrawingItReplaces()
+	{
+		AutoSizeStringControl title = new AutoSizeStringControl();
+		title.BackColor = Color.White;
+		title.ForeColor = Color.Black;
+		title.Size = new Size(200, 24);
+		title.RenderedText = "W";
+		Bitmap drawn = Paint(title);
+		Assert.Contains(Enumerable.Range(0, 200 * 24), i => drawn.GetPixel(i % 200, i / 200).ToArgb() != Color.White.ToArgb());
+
+		title.RenderedText = "Log Records";
+		Assert.NotSame(drawn, Paint(title));
+		Assert.Throws<ArgumentException>(() => drawn.Width);
+
+		title.Width = 3;
+		title.RenderedText = "";
+		Assert.Equal(3, Paint(title).Width);
 	}
 
 	class Node

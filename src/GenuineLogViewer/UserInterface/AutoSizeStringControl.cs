@@ -197,6 +197,7 @@ namespace GenuineLogViewer.UserInterface
 				else brBack  = new SolidBrush (this.BackColor);
 				
 				gr.FillRectangle (brBack, 0, 0, w, h);
+				brBack.Dispose ();
 				Font font = this.Font;
 				string renderedText = RenderedText;
 				int renderableWidth = w - leftIndent - rightIndent;
@@ -205,8 +206,8 @@ namespace GenuineLogViewer.UserInterface
 
 				int minimalLength = renderedText.Length;
 				// Shortens one character per pass and re-measures until the text plus "..." fits
-				// between the indents or one character is left.
-				while (measuredStringSize.Width > renderableWidth) 
+				// between the indents or one character is left; an empty text is never shortened.
+				while (measuredStringSize.Width > renderableWidth && minimalLength > 0) 
 				{
 					if (CutEndOfRenderedText) 
 					{
@@ -231,16 +232,18 @@ namespace GenuineLogViewer.UserInterface
 					measuredStringSize = gr.MeasureString (renderedText, font);
 				}
 
-				// When the loop stops at one character or fewer, no text is drawn and only the
-				// background shows.
-				if (minimalLength > 1) 
+				// Only a text that fits is drawn; when the loop stops at one character or fewer,
+				// only the background shows.
+				if (measuredStringSize.Width <= renderableWidth) 
 				{
 					SolidBrush brText = new SolidBrush (this.ForeColor);
 					// Centres the text vertically; with h = 24 and a measured height of 16 the
 					// text starts at y = 4.
 					float y = (h-measuredStringSize.Height)/2f;
 					gr.DrawString (renderedText, font, brText, LeftIndent, y);
+					brText.Dispose ();
 				}
+				gr.Dispose ();
 
 				return _currentCachedBitmap;
 			}
@@ -256,8 +259,11 @@ namespace GenuineLogViewer.UserInterface
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			// Painting works by setting BackgroundImage to the cached bitmap instead of drawing
-			// into e.Graphics.
+			// into e.Graphics; the image it replaces is released.
+			Image previousImage = BackgroundImage;
 			BackgroundImage = currentCachedBitmap;
+			if (previousImage != null && previousImage != BackgroundImage)
+				previousImage.Dispose ();
 		}
 
 		private void AutoSizeStringControl_Resize(object sender, EventArgs e)
