@@ -36,6 +36,10 @@ public class ViewerTests
 			Assert.True(viewer.AutoScrollMinSize.Height >= 63 * lineSize.Height);
 			Assert.True(viewer.AutoScrollMinSize.Width >= lineSize.Width);
 			Assert.True(Field<SizeF>(viewer, "_offsetSize").Width < Field<SizeF>(viewer, "_offsetAndHexSize").Width);
+
+			viewer.Content = new byte[2000];
+			Assert.Equal(125, Field<int>(viewer, "_totalLines"));
+			Assert.True(viewer.AutoScrollMinSize.Height >= 125 * lineSize.Height);
 		}
 		finally
 		{

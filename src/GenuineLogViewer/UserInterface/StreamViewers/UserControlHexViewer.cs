@@ -97,7 +97,7 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 
 		#region Main logic
 
-		public byte[] Content { get {return _content;} set {_content = value;} }
+		public byte[] Content { get {return _content;} set {_content = value; CalculateSizes(); Invalidate();} }
 		public int Offset { get {return _offset;} set {_offset = value;} }
 
 		#endregion
