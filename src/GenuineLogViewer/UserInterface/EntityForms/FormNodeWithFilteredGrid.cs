@@ -220,7 +220,9 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			if (dataGrid.CurrentRowIndex != _previousRow)
 			{
 				_previousRow = dataGrid.CurrentRowIndex;
-				RowHasBeenChanged(_previousRow);
+				// -1 means the grid has no current row, so there is no row to describe.
+				if (_previousRow >= 0)
+					RowHasBeenChanged(_previousRow);
 			}
 		}
 
