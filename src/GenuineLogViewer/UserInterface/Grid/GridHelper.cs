@@ -277,10 +277,9 @@ namespace GenuineLogViewer.UserInterface.Grid
 			{
 				width = ThePreferences.GetColumnWidth(formLabel, dataGridColumnStyle.MappingName);
 
-				// A stored width of 0 means no saved value; it stops the whole loop, so later
-				// columns keep their default width.
+				// A stored width of 0 means no saved value; that column keeps its default width.
 				if (width == 0)
-					return;
+					continue;
 
 				dataGridColumnStyle.Width = width;
 			}
