@@ -598,7 +598,7 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 				try
 				{
 					IList list = (IList)obj;
-					string indexFormat = new string('0', (int)Math.Log10((double)list.Count) + 1);
+					string indexFormat = new string('0', (int)Math.Log10((double)Math.Max(list.Count, 1)) + 1);
 					int count = 0;
 
 					foreach(object o in list)
@@ -719,7 +719,7 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 			if(obj == null || type == null)
 				return true;
 
-			return type.IsPrimitive || 
+			return obj.GetType().IsPrimitive || 
 				obj.GetType() == typeof(decimal) || 
 				obj.GetType() == typeof(string);
 		}

@@ -217,8 +217,8 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 			}
 			result.SubItems.Add(valueString);
 			result.SubItems.Add(typeString);
-			// IsPrimitive looks at the declared type, so an object-typed field holding an int
-			// still gets the placeholder and an expand arrow.
+			// IsPrimitive looks at the value's own type, so an object-typed field holding an int
+			// is a leaf too.
 			if (!IsPrimitive(type,obj)) result.Items.Add(TreeListViewEmptyItem);
 			result.Tag = obj;
 			return result;
@@ -316,7 +316,7 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 					IList list = (IList)obj;
 					// Zero-pads indexes to the digit count of Count, so they sort as text. For
 					// example, Count 150 gives Log10 2.17, a width of 3, and "[007]".
-					string indexFormat = new string('0', (int)Math.Log10(list.Count)+1);
+					string indexFormat = new string('0', (int)Math.Log10(Math.Max(list.Count, 1))+1);
 					int i=0;
 					foreach (object arrayElement in list)
 					{
@@ -415,7 +415,7 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 		private bool IsPrimitive(Type type, object obj)
 		{
 			if (obj==null || type==null) return true;
-			if (type.IsPrimitive || type==typeof(decimal) || type==typeof(string))
+			if (obj.GetType().IsPrimitive || obj.GetType()==typeof(decimal) || obj.GetType()==typeof(string))
 				return true;
 			else
 				return false;
