@@ -107,7 +107,7 @@ namespace GenuineLogViewer.UserInterface
 			if (newCommands != null && newCommands.Length > 0) originalCommands.AddRange (newCommands);
 			// New commands come first, then the original group's; a missing original group adds
 			// nothing, and an existing result group is replaced.
-			if (originalGroup != null) originalCommands.AddRange ((ArrayList) commandGroups [originalGroup]);
+			if (originalGroup != null && commandGroups.ContainsKey (originalGroup)) originalCommands.AddRange ((ArrayList) commandGroups [originalGroup]);
 			commandGroups [resultGroup] = originalCommands;
 		}
 
