@@ -87,14 +87,15 @@ namespace GenuineLogViewer.UserInterface.Grid
 			if( this.DataGridTableStyle.DataGrid.CurrentRowIndex == rowNum )
 			{
 				// we draw the selection background first and the text on top of it
-				g.FillRectangle(new SolidBrush(this.DataGridTableStyle.SelectionBackColor),
-									bounds);
+				using (Brush selectionBackBrush = new SolidBrush(this.DataGridTableStyle.SelectionBackColor))
+					g.FillRectangle(selectionBackBrush, bounds);
 				// The selected row draws the text at its natural width with no clipping rectangle,
 				// unlike the other rows.
-				g.DrawString( Convert.ToString(columnValue), this.DataGridTableStyle.DataGrid.Font, 
-								new SolidBrush( this.DataGridTableStyle.SelectionForeColor) , 
-								bounds.X + 2 , 
-								bounds.Y + 2 );
+				using (Brush selectionForeBrush = new SolidBrush(this.DataGridTableStyle.SelectionForeColor))
+					g.DrawString( Convert.ToString(columnValue), this.DataGridTableStyle.DataGrid.Font, 
+									selectionForeBrush, 
+									bounds.X + 2 , 
+									bounds.Y + 2 );
 			}
 			else
 			{
