@@ -41,12 +41,16 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
                 // Cancel returns null without caching, so the same name will prompt again next
                 // time.
                 if(fileDialog.ShowDialog(FormMain.MainWindow) == DialogResult.Cancel)
+                {
+                    fileDialog.Dispose();
                     return null;
+                }
                 // Saved only after a file is picked, so a cancelled dialog keeps the previous
                 // folder.
                 ThePreferences.SetValue("/FormMain/ResolveAssembly/InitialDirectory", Path.GetDirectoryName(fileDialog.FileName));
 
                 Assembly temp = Assembly.LoadFile(fileDialog.FileName);
+                fileDialog.Dispose();
                 _resolvedAssemblies[args.Name] = temp;
                 return temp;
             }
