@@ -51,6 +51,15 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 				{
 					components.Dispose();
 				}
+				// The brushes and the font are made on Load.
+				if (foreBrush != null)
+				{
+					foreBrush.Dispose();
+					offsetBrush.Dispose();
+					selectionForeBrush.Dispose();
+					selectionBackBrush.Dispose();
+					Font.Dispose();
+				}
 			}
 			base.Dispose( disposing );
 		}
