@@ -31,6 +31,13 @@ namespace GenuineLogViewer.UserInterface.Grid
 		}
 
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				toolTip.Dispose();
+			base.Dispose(disposing);
+		}
+
 		private void HandleMouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 
