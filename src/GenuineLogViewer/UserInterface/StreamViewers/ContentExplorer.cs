@@ -303,13 +303,13 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 
 			tabPage = new Crownwood.Magic.Controls.TabPage("Binary viewer", null, 
 				GenuineLogViewer.UserInterface.FormMain.MainWindow.imageList,
-				10);
+				(int) ListOfAttachedImages.HexView);
 			tabPage.Tag = this;
 			tabControl.TabPages.Add(tabPage);
 				
 			tabPage = new Crownwood.Magic.Controls.TabPage("Object inspector", null, 
 				GenuineLogViewer.UserInterface.FormMain.MainWindow.imageList,
-				5);
+				(int) ListOfAttachedImages.LinkedObjects);
 			tabControl.TabPages.Add(tabPage);
 
 			ShowHeximal();
@@ -439,7 +439,7 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 		{
 			treeListView.Items.Clear();
 
-			TreeListViewItem item = new TreeListViewItem("Content", 5);
+			TreeListViewItem item = new TreeListViewItem("Content", (int) ListOfAttachedImages.LinkedObjects);
 			item.SubItems.Add(GetObjectString(SelectedObject));
 			item.SubItems.Add(GetObjectTypeName(SelectedObject));
 			treeListView.Items.Add(item);
@@ -570,14 +570,14 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 							item = this.CreateTreeListViewItemOnObject(name,
 								de.Value, 
 								typeof(object),
-								6);
+								(int) ListOfAttachedImages.CompoundObject);
 						}
 						catch(Exception exc)
 						{
 							item = this.CreateTreeListViewItemOnException(name,
 								exc,
 								typeof(object),
-								6);
+								(int) ListOfAttachedImages.CompoundObject);
 						}
 
 						node.Items.Add(item);
@@ -615,14 +615,14 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 							item = this.CreateTreeListViewItemOnObject(name,
 								o, 
 								type,
-								6);
+								(int) ListOfAttachedImages.CompoundObject);
 						}
 						catch(Exception exc)
 						{
 							item = this.CreateTreeListViewItemOnException(name,
 								exc,
 								typeof(object),
-								6);
+								(int) ListOfAttachedImages.CompoundObject);
 						}
 
 						node.Items.Add(item);
@@ -646,14 +646,14 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 						item = this.CreateTreeListViewItemOnObject(fieldInfo.Name,
 							fieldInfo.GetValue(obj), 
 							fieldInfo.FieldType,
-							3);
+							(int) ListOfAttachedImages.Field);
 					}
 					catch(Exception exc)
 					{
 						item = this.CreateTreeListViewItemOnException(fieldInfo.Name,
 							exc,
 							fieldInfo.FieldType,
-							3);
+							(int) ListOfAttachedImages.Field);
 					}
 
 					node.Items.Add(item);
@@ -669,14 +669,14 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 						item = this.CreateTreeListViewItemOnObject(propertyInfo.Name, 
 							propertyInfo.GetValue(obj, new object[0]), 
 							propertyInfo.PropertyType,
-							4);
+							(int) ListOfAttachedImages.Property);
 					}
 					catch(Exception exc)
 					{
 						item = this.CreateTreeListViewItemOnException(propertyInfo.Name,
 							exc,
 							propertyInfo.PropertyType,
-							4);
+							(int) ListOfAttachedImages.Property);
 					}
 
 					node.Items.Add(item);

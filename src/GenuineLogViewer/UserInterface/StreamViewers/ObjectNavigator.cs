@@ -182,7 +182,7 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 			treeListView.Items.Clear();
 
 			// Create the root node
-			TreeListViewItem rootNode = new TreeListViewItem("Content", 5);
+			TreeListViewItem rootNode = new TreeListViewItem("Content", (int) ListOfAttachedImages.LinkedObjects);
 			rootNode.SubItems.Add(GetObjectString(SelectedObject));
 			rootNode.SubItems.Add(GetObjectTypeName(SelectedObject));
 			treeListView.Items.Add(rootNode);
@@ -290,11 +290,11 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 						string nameString = GetObjectString(dictionaryEntry.Key);
 						try
 						{
-							newNode = CreateTreeListViewItemOnObject(nameString, dictionaryEntry.Value, typeof(object), 6);
+							newNode = CreateTreeListViewItemOnObject(nameString, dictionaryEntry.Value, typeof(object), (int) ListOfAttachedImages.CompoundObject);
 						}
 						catch (Exception ex)
 						{
-							newNode = CreateTreeListViewItemOnException(nameString, ex, typeof(object), 6);
+							newNode = CreateTreeListViewItemOnException(nameString, ex, typeof(object), (int) ListOfAttachedImages.CompoundObject);
 						}
 						node.Items.Add(newNode);
 					}
@@ -328,11 +328,11 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 							// use object.
 							Type elementType = type.GetElementType();
 							if (elementType==null) elementType = typeof(object);
-							newNode = CreateTreeListViewItemOnObject(indexString, arrayElement, elementType, 6);
+							newNode = CreateTreeListViewItemOnObject(indexString, arrayElement, elementType, (int) ListOfAttachedImages.CompoundObject);
 						}
 						catch (Exception ex)
 						{
-							newNode = CreateTreeListViewItemOnException(indexString, ex, typeof(object), 6);
+							newNode = CreateTreeListViewItemOnException(indexString, ex, typeof(object), (int) ListOfAttachedImages.CompoundObject);
 						}
 						node.Items.Add(newNode);
 						i++;
@@ -355,11 +355,11 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 					TreeListViewItem newNode = null;
 					try
 					{
-						newNode = CreateTreeListViewItemOnObject(fieldInfo.Name, fieldInfo.GetValue(obj), fieldInfo.FieldType, 3);
+						newNode = CreateTreeListViewItemOnObject(fieldInfo.Name, fieldInfo.GetValue(obj), fieldInfo.FieldType, (int) ListOfAttachedImages.Field);
 					}
 					catch (Exception ex)
 					{
-						newNode = CreateTreeListViewItemOnException(fieldInfo.Name, ex, fieldInfo.FieldType, 3);
+						newNode = CreateTreeListViewItemOnException(fieldInfo.Name, ex, fieldInfo.FieldType, (int) ListOfAttachedImages.Field);
 					}
 					node.Items.Add(newNode);
 				}
@@ -375,11 +375,11 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 					TreeListViewItem newNode = null;
 					try
 					{
-						newNode = CreateTreeListViewItemOnObject(propertyInfo.Name, propertyInfo.GetValue(obj,null), propertyInfo.PropertyType, 4);
+						newNode = CreateTreeListViewItemOnObject(propertyInfo.Name, propertyInfo.GetValue(obj,null), propertyInfo.PropertyType, (int) ListOfAttachedImages.Property);
 					}
 					catch (Exception ex)
 					{
-						newNode = CreateTreeListViewItemOnException(propertyInfo.Name, ex, propertyInfo.PropertyType, 4);
+						newNode = CreateTreeListViewItemOnException(propertyInfo.Name, ex, propertyInfo.PropertyType, (int) ListOfAttachedImages.Property);
 					}
 					node.Items.Add(newNode);
 				}

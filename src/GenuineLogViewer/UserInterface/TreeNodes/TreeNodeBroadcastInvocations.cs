@@ -22,8 +22,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 			this.Text = @"Broadcast Invocations";
 			// Index into the tree view's ImageList; the selected index matches so the icon stays
 			// the same when the node is selected.
-			this.ImageIndex = 14;
-			this.SelectedImageIndex = 14;
+			this.ImageIndex = (int) ListOfAttachedImages.BroadcastEngineInvocation;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.BroadcastEngineInvocation;
 		}
 
 		/// <summary>

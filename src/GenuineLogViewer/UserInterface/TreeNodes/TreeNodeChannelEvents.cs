@@ -22,8 +22,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 			this.Text = @"Channel Events";
 			// Index into the tree view's ImageList; the same value is used when the node is
 			// selected.
-			this.ImageIndex = 18;
-			this.SelectedImageIndex = 18;
+			this.ImageIndex = (int) ListOfAttachedImages.ChannelEvent;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.ChannelEvent;
 		}
 
 		/// <summary>

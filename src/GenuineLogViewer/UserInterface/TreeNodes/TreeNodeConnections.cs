@@ -22,8 +22,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 			this.Text = @"Connections";
 			// Index into the tree view's ImageList; the same value is used when the node is
 			// selected.
-			this.ImageIndex = 17;
-			this.SelectedImageIndex = 17;
+			this.ImageIndex = (int) ListOfAttachedImages.Connections;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.Connections;
 		}
 
 		/// <summary>

@@ -22,8 +22,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 			this.Text = @"Debug Messages";
 			// Index into the tree view's ImageList; the same value is used when the node is
 			// selected.
-			this.ImageIndex = 20;
-			this.SelectedImageIndex = 20;
+			this.ImageIndex = (int) ListOfAttachedImages.DebugRecords;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.DebugRecords;
 		}
 
 		/// <summary>

@@ -21,8 +21,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 		{
 			this.Text = @"Made Invocations";
 			// Index into the tree view's ImageList; the same value is used when selected.
-			this.ImageIndex = 13;
-			this.SelectedImageIndex = 13;
+			this.ImageIndex = (int) ListOfAttachedImages.MadeInvocation;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.MadeInvocation;
 		}
 
 		/// <summary>

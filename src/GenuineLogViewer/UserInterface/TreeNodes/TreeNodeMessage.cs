@@ -21,8 +21,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 		{
 			this.Text = @"Messages";
 			// Index into the tree view's ImageList; the same value is used when selected.
-			this.ImageIndex = 11;
-			this.SelectedImageIndex = 11;
+			this.ImageIndex = (int) ListOfAttachedImages.Message;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.Message;
 		}
 
 		/// <summary>

@@ -21,8 +21,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 		{
 			this.Text = @"Method Executions";
 			// Index into the tree view's ImageList; the same value is used when selected.
-			this.ImageIndex = 16;
-			this.SelectedImageIndex = 16;
+			this.ImageIndex = (int) ListOfAttachedImages.MethodInfo;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.MethodInfo;
 		}
 
 		/// <summary>

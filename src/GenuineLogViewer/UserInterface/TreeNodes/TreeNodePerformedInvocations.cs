@@ -22,8 +22,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 			this.Text = @"Performed Invocations";
 			// Index into the tree view's ImageList; the same value is used when the node is
 			// selected.
-			this.ImageIndex = 15;
-			this.SelectedImageIndex = 15;
+			this.ImageIndex = (int) ListOfAttachedImages.PerformedInvocation;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.PerformedInvocation;
 		}
 
 		/// <summary>

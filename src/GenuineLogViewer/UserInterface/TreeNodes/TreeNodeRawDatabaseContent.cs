@@ -22,8 +22,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 			this.Text = @"ZZZ_Raw Database Content";
 			// Indexes into the tree view's ImageList; the two values differ, so the icon changes
 			// from 15 to 22 while the node is selected.
-			this.ImageIndex = 15;
-			this.SelectedImageIndex = 22;
+			this.ImageIndex = (int) ListOfAttachedImages.PerformedInvocation;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.WindowWithCircleAndLine;
 		}
 
 		/// <summary>

@@ -21,8 +21,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 		{
 			this.Text = @"Log Records";
 			// Index into the tree view's ImageList; the same value is used when selected.
-			this.ImageIndex = 2;
-			this.SelectedImageIndex = 2;
+			this.ImageIndex = (int) ListOfAttachedImages.Records;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.Records;
 		}
 
 		/// <summary>

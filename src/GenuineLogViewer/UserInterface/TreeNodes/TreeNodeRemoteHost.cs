@@ -21,8 +21,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 		{
 			this.Text = @"Remote Hosts";
 			// Index into the tree view's ImageList; the same value is used when selected.
-			this.ImageIndex = 12;
-			this.SelectedImageIndex = 12;
+			this.ImageIndex = (int) ListOfAttachedImages.RemoteHost;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.RemoteHost;
 		}
 
 		/// <summary>

@@ -21,8 +21,8 @@ namespace GenuineLogViewer.UserInterface.TreeNodes
 		{
 			this.Text = @"Security Sessions";
 			// Index into the tree view's ImageList; the same value is used when selected.
-			this.ImageIndex = 19;
-			this.SelectedImageIndex = 19;
+			this.ImageIndex = (int) ListOfAttachedImages.SecuritySession;
+			this.SelectedImageIndex = (int) ListOfAttachedImages.SecuritySession;
 		}
 
 		/// <summary>
