@@ -310,8 +310,8 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			// The storage indexer returns null when no content was saved for the record. Both
 			// content actions are enabled only when it is not null.
 			bool enabled = FormMain.CurrentLogDataStorage[Convert.ToInt32(DataGridWorkSet.DataView[selectedRow]["RecordId"])] != null;
-			((Action) FormMain.MainWindow.ActionManager["Record.ActivateContentWriter"]).Enabled = enabled;
-			((Action) FormMain.MainWindow.ActionManager["Record.ViewContent"]).Enabled = enabled;
+			FormMain.MainWindow.ActionManager[CommandList.ActivateContentWriter].Enabled = enabled;
+			FormMain.MainWindow.ActionManager[CommandList.ViewContent].Enabled = enabled;
 		}
 
 		#region IActionConsumer Members
@@ -339,14 +339,14 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			// prepare
 			switch (e.Action.ActionName)
 			{
-				case "Record.ActivateContentWriter":
+				case CommandList.ActivateContentWriter:
 					// The content is checked again here because this action can also be reached by
 					// a double click, not only from the enabled menu.
 					if (FormMain.CurrentLogDataStorage[Convert.ToInt32(value)] != null)
 						UIHelper.SaveContentToDisk(Convert.ToInt32(DataGridWorkSet.DataView[rowIndex]["RecordId"]));
 					break;
 
-				case "Record.ViewContent":
+				case CommandList.ViewContent:
 					if (FormMain.CurrentLogDataStorage[Convert.ToInt32(value)] != null)
 						ContentExplorer.DisplayContent(Convert.ToInt32(DataGridWorkSet.DataView[rowIndex]["RecordId"]));
 					break;
@@ -446,7 +446,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			// Only a double click on a cell opens content. A click on a header or the caption does
 			// nothing.
 			if (hti.Type == DataGrid.HitTestType.Cell)
-				this.OnCmdAction(this, new ActionEventArgs((Action) FormMain.MainWindow.ActionManager["Record.ViewContent"]));
+				this.OnCmdAction(this, new ActionEventArgs(FormMain.MainWindow.ActionManager[CommandList.ViewContent]));
 		}
 
 		protected override void OnVisibleChanged(EventArgs e)

@@ -270,14 +270,14 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 				{
 					Crownwood.Magic.Menus.PopupMenu popupMenu = new Crownwood.Magic.Menus.PopupMenu();
 					
-					popupMenu.MenuCommands.Add(FormMain.MainWindow.ActionManager["Edit.Copy"].CreateMagicMenuCommand());
+					popupMenu.MenuCommands.Add(FormMain.MainWindow.ActionManager[CommandList.Copy].CreateMagicMenuCommand());
 
 					// TrackPopup returns null when the menu is dismissed without a choice.
 					Crownwood.Magic.Menus.MenuCommand item = popupMenu.TrackPopup(Control.MousePosition);
 					if (item != null)
 					{
 						Action action = (Action) item.Tag;
-						if (action.ActionName == "Edit.Copy")
+						if (action.ActionName == CommandList.Copy)
 						{
 							// The value is read by the hit-tested row and column, not the current
 							// cell, so the copied cell is the one clicked.
