@@ -119,11 +119,11 @@ namespace GenuineLogViewer.UserInterface.CategoryTree {
 						return;
 					
 					
-					Point screenC=new Point( e.X , e.Y );
+					Point screenCoordinates=new Point( e.X , e.Y );
 					// Handlers receive screen coordinates, ready for placing a menu.
-					screenC=PointToScreen( screenC );
+					screenCoordinates=PointToScreen( screenCoordinates );
 
-					ContextMenuActivatingEvent( this , new ContextMenuActivatingArgs( screenC , LastRightClickSelectedNode ) );
+					ContextMenuActivatingEvent( this , new ContextMenuActivatingArgs( screenCoordinates , LastRightClickSelectedNode ) );
 				}
 			} finally {
 				// Runs on every release, including the early return and exceptions, so a stored

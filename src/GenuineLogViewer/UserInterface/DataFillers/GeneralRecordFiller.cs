@@ -390,12 +390,12 @@ namespace GenuineLogViewer.UserInterface.DataFillers
 		/// Adds message fields. The sequence number is always shown once the row is found, and
 		/// every other field is shown only when it holds a usable value.
 		/// </summary>
-		public static void GeneratePropertiesForMessage(string categoryName, object MessageSeqNo, PropertyGridStuff.PropertyValueContainer propertyValueContainer)
+		public static void GeneratePropertiesForMessage(string categoryName, object messageSeqNo, PropertyGridStuff.PropertyValueContainer propertyValueContainer)
 		{
-			if (!GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(MessageSeqNo))
+			if (!GenuineLogViewer.Parsing.DataSetHelper.IsValidNumber(messageSeqNo))
 				return;
 
-			System.Data.DataRow dr = FormMain.CurrentLogDataStorage.FindMessageRowBySeqNo(MessageSeqNo);
+			System.Data.DataRow dr = FormMain.CurrentLogDataStorage.FindMessageRowBySeqNo(messageSeqNo);
 
 			if (dr == null)
 				return;

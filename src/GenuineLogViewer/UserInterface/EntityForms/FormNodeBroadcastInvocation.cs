@@ -86,7 +86,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(736, 477);
 			this.Name = "FormNodeBroadcastInvocation";
-			this.Load += new System.EventHandler(this.FormNodeRecord_Load);
+			this.Load += new System.EventHandler(this.FormNodeBroadcastInvocation_Load);
 			((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
 
 		}
@@ -100,7 +100,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			get { return "TableDispatcherInvocation"; }
 		}
 		
-		private void FormNodeRecord_Load(object sender, System.EventArgs e)
+		private void FormNodeBroadcastInvocation_Load(object sender, System.EventArgs e)
 		{
 			CalculatePanelGridSize();
 			
@@ -123,14 +123,14 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 		
 		protected override void RowHasBeenChanged(int selectedRow)
 		{
-			PropertyValueContainer generalRecordPropertyValueContainer;
-			string stackTrace;
+			PropertyValueContainer propertyValueContainer;
+			string detailDescription;
 			// Details are looked up by InvocationId, which is not one of the shown columns but
 			// must exist in the view's table.
-			GeneralRecordFiller.GenerateDataForDispatcherInvocation(DataGridWorkSet.DataView[selectedRow]["InvocationId"], out generalRecordPropertyValueContainer, out stackTrace);
+			GeneralRecordFiller.GenerateDataForDispatcherInvocation(DataGridWorkSet.DataView[selectedRow]["InvocationId"], out propertyValueContainer, out detailDescription);
 			
-			FormMain.MainWindow.PropertyGridSelectedObject = generalRecordPropertyValueContainer;
-			FormMain.MainWindow.DetailWindowContent = stackTrace;
+			FormMain.MainWindow.PropertyGridSelectedObject = propertyValueContainer;
+			FormMain.MainWindow.DetailWindowContent = detailDescription;
 		}
 		
 		public override void ShowFormNode(TreeNodeBase treeNodeBase, string treePath)

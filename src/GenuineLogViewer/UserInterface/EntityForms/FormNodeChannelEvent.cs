@@ -83,7 +83,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(736, 477);
 			this.Name = "FormNodeChannelEvent";
-			this.Load += new System.EventHandler(this.FormNodeRecord_Load);
+			this.Load += new System.EventHandler(this.FormNodeChannelEvent_Load);
 			((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
 
 		}
@@ -97,7 +97,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			get { return "TableChannelEvent"; }
 		}
 		
-		private void FormNodeRecord_Load(object sender, System.EventArgs e)
+		private void FormNodeChannelEvent_Load(object sender, System.EventArgs e)
 		{
 			CalculatePanelGridSize();
 			

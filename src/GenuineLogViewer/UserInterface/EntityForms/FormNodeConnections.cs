@@ -87,7 +87,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(736, 477);
 			this.Name = "FormNodeConnections";
-			this.Load += new System.EventHandler(this.FormNodeRecord_Load);
+			this.Load += new System.EventHandler(this.FormNodeConnections_Load);
 			((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
 
 		}
@@ -101,7 +101,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			get { return "TableConnection"; }
 		}
 		
-		private void FormNodeRecord_Load(object sender, System.EventArgs e)
+		private void FormNodeConnections_Load(object sender, System.EventArgs e)
 		{
 			CalculatePanelGridSize();
 			
@@ -129,13 +129,13 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 		
 		protected override void RowHasBeenChanged(int selectedRow)
 		{
-			PropertyValueContainer generalRecordPropertyValueContainer;
-			string stackTrace;
+			PropertyValueContainer propertyValueContainer;
+			string detailDescription;
 			// Details are looked up by ConnectionId, the same value shown in the first column.
-			GeneralRecordFiller.GenerateDataForConnection(DataGridWorkSet.DataView[selectedRow]["ConnectionId"], out generalRecordPropertyValueContainer, out stackTrace);
+			GeneralRecordFiller.GenerateDataForConnection(DataGridWorkSet.DataView[selectedRow]["ConnectionId"], out propertyValueContainer, out detailDescription);
 			
-			FormMain.MainWindow.PropertyGridSelectedObject = generalRecordPropertyValueContainer;
-			FormMain.MainWindow.DetailWindowContent = stackTrace;
+			FormMain.MainWindow.PropertyGridSelectedObject = propertyValueContainer;
+			FormMain.MainWindow.DetailWindowContent = detailDescription;
 		}
 		
 		public override void ShowFormNode(TreeNodeBase treeNodeBase, string treePath)

@@ -91,7 +91,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(736, 477);
 			this.Name = "FormNodePerformedInvocations";
-			this.Load += new System.EventHandler(this.FormNodeRecord_Load);
+			this.Load += new System.EventHandler(this.FormNodePerformedInvocations_Load);
 			((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
 
 		}
@@ -109,7 +109,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			}
 		}
 
-		private void FormNodeRecord_Load(object sender, System.EventArgs e)
+		private void FormNodePerformedInvocations_Load(object sender, System.EventArgs e)
 		{
 			CalculatePanelGridSize();
 

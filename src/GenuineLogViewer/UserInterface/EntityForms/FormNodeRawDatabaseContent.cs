@@ -105,7 +105,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(736, 477);
 			this.Name = "FormNodeRawDatabaseContent";
-			this.Load += new System.EventHandler(this.FormNodeRecord_Load);
+			this.Load += new System.EventHandler(this.FormNodeRawDatabaseContent_Load);
 			this.panelFilter.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
 
@@ -120,7 +120,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			}
 		}
 
-		private void FormNodeRecord_Load(object sender, System.EventArgs e)
+		private void FormNodeRawDatabaseContent_Load(object sender, System.EventArgs e)
 		{
 			// The list of names is filled once, on Load. Tables added to the log later do not
 			// appear here.

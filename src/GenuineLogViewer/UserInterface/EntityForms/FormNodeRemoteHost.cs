@@ -80,7 +80,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(736, 477);
 			this.Name = "FormNodeRemoteHost";
-			this.Load += new System.EventHandler(this.FormNodeRecord_Load);
+			this.Load += new System.EventHandler(this.FormNodeRemoteHost_Load);
 			((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
 
 		}
@@ -99,7 +99,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 		/// Column styles are built on Load and not in the constructor because
 		/// CalculatePanelGridSize and the grid must already exist.
 		/// </summary>
-		private void FormNodeRecord_Load(object sender, System.EventArgs e)
+		private void FormNodeRemoteHost_Load(object sender, System.EventArgs e)
 		{
 			CalculatePanelGridSize();
 
@@ -135,17 +135,17 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 		/// </summary>
 		protected override void RowHasBeenChanged(int selectedRow)
 		{
-			PropertyValueContainer constltemPropertyValueContainer;
+			PropertyValueContainer propertyValueContainer;
 			string detailString;
 
 			GeneralRecordFiller.GenerateDataForRemoteHost
 				(
 					DataGridWorkSet.DataView[selectedRow]["LocalHostUniqueId"],
-					out constltemPropertyValueContainer,
+					out propertyValueContainer,
 					out detailString
 				);
 
-			FormMain.MainWindow.PropertyGridSelectedObject = constltemPropertyValueContainer;
+			FormMain.MainWindow.PropertyGridSelectedObject = propertyValueContainer;
 			FormMain.MainWindow.DetailWindowContent = detailString;
 		}
 

@@ -81,7 +81,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(736, 477);
 			this.Name = "FormNodeSecuritySession";
-			this.Load += new System.EventHandler(this.FormNodeRecord_Load);
+			this.Load += new System.EventHandler(this.FormNodeSecuritySession_Load);
 			((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
 
 		}
@@ -100,7 +100,7 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 		/// Styles are built on Load so that the grid and panel sizes already exist when the columns
 		/// are created.
 		/// </summary>
-		private void FormNodeRecord_Load(object sender, System.EventArgs e)
+		private void FormNodeSecuritySession_Load(object sender, System.EventArgs e)
 		{
 			CalculatePanelGridSize();
 
@@ -126,17 +126,17 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 		/// </summary>
 		protected override void RowHasBeenChanged(int selectedRow)
 		{
-			PropertyValueContainer constltemPropertyValueContainer;
+			PropertyValueContainer propertyValueContainer;
 			string detailString;
 
 			GeneralRecordFiller.GenerateDataForSecuritySession
 				(
 					DataGridWorkSet.DataView[selectedRow]["SecuritySessionId"],
-					out constltemPropertyValueContainer,
+					out propertyValueContainer,
 					out detailString
 				);
 
-			FormMain.MainWindow.PropertyGridSelectedObject = constltemPropertyValueContainer;
+			FormMain.MainWindow.PropertyGridSelectedObject = propertyValueContainer;
 			FormMain.MainWindow.DetailWindowContent = detailString;
 		}
 

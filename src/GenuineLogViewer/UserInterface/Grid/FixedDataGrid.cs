@@ -42,21 +42,21 @@ namespace GenuineLogViewer.UserInterface.Grid
 		{
 
 			// Which hit are we on?
-			DataGrid.HitTestInfo hthitp = HitTest(new Point(e.X, e.Y));
+			DataGrid.HitTestInfo hitTestInfo = HitTest(new Point(e.X, e.Y));
 
 			//
 			// If we hit a cell, we update the tool tip
 			//
-			if (hthitp.Type == DataGrid.HitTestType.Cell) 
+			if (hitTestInfo.Type == DataGrid.HitTestType.Cell) 
 			{
 				// If new position is different from old position
-				if (hthitp.Row != hitRow || hthitp.Column != hitCol) 
+				if (hitTestInfo.Row != hitRow || hitTestInfo.Column != hitCol) 
 				{
 					//
 					// We remember the new position.
 					//
-					hitRow = hthitp.Row;
-					hitCol = hthitp.Column;
+					hitRow = hitTestInfo.Row;
+					hitCol = hitTestInfo.Column;
 
 					//
 					// We clear the old tool tip.

@@ -41,7 +41,7 @@ namespace GenuineLogViewer.UserInterface.PropertyGridStuff
 				// Only the first reflected property is passed to each item descriptor; the class
 				// must expose at least one public property, such as PropertyDescriptorCollection,
 				// or indexing [0] fails.
-				PropertyDescriptorCollection coltorgb = TypeDescriptor.GetProperties(this, true);
+				PropertyDescriptorCollection reflectedProperties = TypeDescriptor.GetProperties(this, true);
 
 				//
 				// We create a new propertyDescriptorCollection if required
@@ -59,7 +59,7 @@ namespace GenuineLogViewer.UserInterface.PropertyGridStuff
 																				propertyValue.DisplayName,
 																				propertyValue.Description,
 																				propertyValue.Val,
-																				coltorgb[0]));
+																				reflectedProperties[0]));
 					}
 				}
 

@@ -49,10 +49,10 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
                 // folder.
                 ThePreferences.SetValue("/FormMain/ResolveAssembly/InitialDirectory", Path.GetDirectoryName(fileDialog.FileName));
 
-                Assembly temp = Assembly.LoadFile(fileDialog.FileName);
+                Assembly assembly = Assembly.LoadFile(fileDialog.FileName);
                 fileDialog.Dispose();
-                _resolvedAssemblies[args.Name] = temp;
-                return temp;
+                _resolvedAssemblies[args.Name] = assembly;
+                return assembly;
             }
             catch(Exception err)
             {
