@@ -97,8 +97,7 @@ namespace GenuineLogViewer.UserInterface
 		{
 			// Duplicate group names are rejected here, unlike CloneGroupTo, which overwrites.
 			if (commandGroups.ContainsKey (groupName)) throw new ApplicationException ("Can't create the same group twice.");
-			ArrayList alCmds = new ArrayList (cmds);
-			commandGroups [groupName] = alCmds;
+			commandGroups [groupName] = new ArrayList (cmds);
 		}
 
 		public void CloneGroupTo (string originalGroup, string resultGroup, params string[] newCommands) 
@@ -162,13 +161,11 @@ namespace GenuineLogViewer.UserInterface
 			{
 				if (!commandGroups.ContainsKey (groupName)) throw new ApplicationException ("Group was not found.");
 			
-				string actionName;
 				Action action;
 				foreach (string cmd in (ArrayList) commandGroups [groupName]) 
 				{
-					actionName = cmd;
 					// Group names with no registered action are skipped.
-					action = this [actionName];
+					action = this [cmd];
 					if (action != null && action.Enabled != enabled)
 					{
 						if (!beginUpdateInvoked) 

@@ -111,7 +111,6 @@ namespace GenuineLogViewer.UserInterface.CategoryTree {
 					) {
 
 					// TreeNode selektieren, der beim Drücken der Maustaste getroffen wurde
-					TreeNode formerSelectedNode=SelectedNode;
 					SelectedNode=LastRightClickSelectedNode;
 					// Selection can be refused, for example by a BeforeSelect handler that cancels
 					// it. In that case no event is raised.

@@ -149,7 +149,6 @@ namespace GenuineLogViewer.UserInterface.EntityForms
 			if (this.comboBoxTableName.SelectedIndex < 0)
 				return;
 
-			object selectedObject = this.comboBoxTableName.SelectedItem;
 			string selectedText = this.comboBoxTableName.SelectedItem.ToString();
 
 			// The name came from Tables itself, so the lookup finds the table unless the log was

@@ -199,7 +199,6 @@ namespace GenuineLogViewer.UserInterface.Grid
 			// A table with no columns would divide by zero here.
 			int numColumns = gridTableStyle.GridColumnStyles.Count;
 			int width = dataGrid.Width - dataGrid.RowHeaderWidth;
-			object parent = dataGrid.Parent;
 			// Integer division drops the remainder; 700 pixels over 3 columns gives 233 each and
 			// leaves 1 pixel.
 			int columnWidth = width / numColumns;

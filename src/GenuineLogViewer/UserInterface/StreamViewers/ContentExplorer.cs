@@ -389,11 +389,8 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 				try
 				{
 					System.IO.Stream content = FormMain.CurrentLogDataStorage[RecordId];
-					System.Data.DataRow recordDescription = FormMain.CurrentLogDataStorage.FindRecordByRecordId(RecordId);
 
 					object obj = null;
-
-					string description = recordDescription[@"DetailDescription"].ToString();
 
 					BinaryFormatter formatter = new BinaryFormatter();
 					content.Position = 0;
@@ -558,7 +555,6 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 				try
 				{
 					IDictionary dictionary = (IDictionary)obj;
-					int count = 0;
 
 					foreach(DictionaryEntry de in dictionary)
 					{
@@ -581,7 +577,6 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 						}
 
 						node.Items.Add(item);
-						count++;
 					}
 				}
 				catch(Exception)
@@ -598,7 +593,7 @@ namespace GenuineLogViewer.UserInterface.StreamViewers
 				try
 				{
 					IList list = (IList)obj;
-					string indexFormat = new string('0', (int)Math.Log10((double)Math.Max(list.Count, 1)) + 1);
+					string indexFormat = new string('0', (int)Math.Log10(Math.Max(list.Count, 1)) + 1);
 					int count = 0;
 
 					foreach(object o in list)
